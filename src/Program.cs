@@ -28,8 +28,8 @@ namespace ConsoleApplication1
         {
             try
             {
-                // Produces 1 through 9.
-                for (int i = 1; i < 10; i++)
+                // Produces 1 through 10.
+                for (int i = 1; i <= 10; i++)
                 {
                     output.Add(i);
                     Console.WriteLine("Read1to10 {0}", i);
@@ -48,7 +48,7 @@ namespace ConsoleApplication1
             {
                 foreach (int item in input.GetConsumingEnumerable())
                 {
-                    output.Add(item * item);
+                    output.Add(item * 2);
                     Console.WriteLine("DoubleIt {0}", item);
                 }
             }
